@@ -405,7 +405,7 @@ namespace Framework.Web.Types.Authorization
       var whiteListedHosts = new List<string>
       {
         "localhost",
-        Environment.MachineName.ToLowerInvariant()
+        System.Environment.MachineName.ToLowerInvariant()
       };
 
       const string category = "Web Application";

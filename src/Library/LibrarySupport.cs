@@ -137,7 +137,7 @@ namespace Framework.Web.Types.Library
                 return false;
             }
 
-            if (model.ItemType != LibraryContentItemType.LibraryItem && model.ItemType != LibraryContentItemType.Folder)
+            if (model.ItemType != LibraryContentItemType.Content && model.ItemType != LibraryContentItemType.Folder)
             {
                 LogInformationalMessage($"Invalid ItemType. The value specified ({model.ItemType}) does not support being saved.");
                 return false;
