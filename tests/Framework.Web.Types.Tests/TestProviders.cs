@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Security;
 using System.Security.Principal;
+using System.Threading;
 using System.Web;
 using Framework.Web.Types.Authorization;
 using Framework.Web.Types.Configuration;
@@ -178,9 +180,12 @@ namespace Framework.Web.Types.Tests
     /// </summary>
     public abstract class WebTestBase : IDisposable
     {
+        private readonly CultureInfo _culture = Thread.CurrentThread.CurrentCulture;
+        private readonly CultureInfo _uiCulture = Thread.CurrentThread.CurrentUICulture;
+
         protected WebTestBase()
         {
-            Dispose();
+            Reset();
         }
 
         /// <summary>
@@ -193,6 +198,13 @@ namespace Framework.Web.Types.Tests
         }
 
         public void Dispose()
+        {
+            Reset();
+            Thread.CurrentThread.CurrentCulture = _culture;
+            Thread.CurrentThread.CurrentUICulture = _uiCulture;
+        }
+
+        private static void Reset()
         {
             HttpContext.Current = null;
             TestLogger.Entries.Clear();
