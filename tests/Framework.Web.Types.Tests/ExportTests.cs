@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using Framework.Web.Types.Export;
@@ -60,16 +61,8 @@ namespace Framework.Web.Types.Tests
             var stream = csv.FillWithCsvResults(new MemoryStream());
 
             Assert.Equal(0, stream.Position);
-            byte[] expected = new UTF8Encoding(true).GetPreamble();
-            Assert.Equal(Concat(expected, Encoding.UTF8.GetBytes("\"é\"" + NL)), ((MemoryStream)stream).ToArray());
+            Assert.Equal(new UTF8Encoding(true).GetPreamble().Concat(Encoding.UTF8.GetBytes("\"é\"" + NL)), ((MemoryStream)stream).ToArray());
             Assert.Equal(string.Empty, new CsvData(null).BuildCsvString());
-        }
-
-        private static byte[] Concat(byte[] a, byte[] b)
-        {
-            var all = new List<byte>(a);
-            all.AddRange(b);
-            return all.ToArray();
         }
 
         [Fact]

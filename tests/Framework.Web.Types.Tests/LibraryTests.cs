@@ -33,7 +33,7 @@ namespace Framework.Web.Types.Tests
                 m => m.ParentId = Guid.Empty,
                 m => m.ParentId = m.ItemId,
                 m => m.ItemType = LibraryContentItemType.SharedFolder,
-                m => m.Children = new[] { Item() }.Select(c => { c.TeamId = Sales.Id; return c; }).ToList(),
+                m => m.Children = new[] { new LibraryContentItemModel { ContentType = Reports, TeamId = Sales.Id } },
                 m => m.Children = new[] { new LibraryContentItemModel { ContentType = Guid.NewGuid(), TeamId = Ops.Id } }
             };
             foreach (var breakRule in brokenRules)
