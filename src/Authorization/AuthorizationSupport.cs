@@ -140,9 +140,9 @@ namespace Framework.Web.Types.Authorization
 			}
 			if(!returnUri.IsAbsoluteUri)
 			{
-				if(returnUri.OriginalString.StartsWith("//", StringComparison.InvariantCulture))
+				if(returnUri.OriginalString.Replace('\\', '/').StartsWith("//", StringComparison.InvariantCulture))
 				{
-					return GetSafeReturnUrl(returnUri.OriginalString.TrimStart('/'));
+					return GetSafeReturnUrl(returnUri.OriginalString.Replace('\\', '/').TrimStart('/'));
 				}
 				isValidUrl = true;
         retVal = returnUri.ToString();
@@ -240,6 +240,10 @@ namespace Framework.Web.Types.Authorization
         throw new ArgumentException("The userToken could not be decrypted.", exc);
       }
       catch(FormatException exc)
+      {
+        throw new ArgumentException("The userToken could not be decrypted.", exc);
+      }
+      catch(OverflowException exc)
       {
         throw new ArgumentException("The userToken could not be decrypted.", exc);
       }
@@ -426,7 +430,7 @@ namespace Framework.Web.Types.Authorization
       var legacyConfig = webConfig.GetConfigurationValue("Web Framework", "Server", "HostsThatCanBeRedirectedTo");
       if (legacyConfig != null)
       {
-        whiteListedHosts.AddRange(legacyConfig.Value.Split(new[]{' '}, StringSplitOptions.RemoveEmptyEntries));
+        whiteListedHosts.AddRange(legacyConfig.Value.ToLowerInvariant().Split(new[]{' '}, StringSplitOptions.RemoveEmptyEntries));
       }
 
       return whiteListedHosts;

@@ -205,7 +205,9 @@ namespace Framework.Web.Types.Export
                         }
                         else if (IsNumber(value))
                         {
-                            output2 = Convert.ToDouble(value).ToString(CultureInfo.CurrentCulture);
+                            output2 = value is long || value is ulong || value is decimal
+                                ? Convert.ToString(value, CultureInfo.CurrentCulture)
+                                : Convert.ToDouble(value).ToString(CultureInfo.CurrentCulture);
                             // Numbers are left unquoted so spreadsheets treat them as numbers;
                             // they use the current culture's decimal separator, matching the
                             // chosen list separator.

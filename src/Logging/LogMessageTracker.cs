@@ -71,13 +71,8 @@ namespace Framework.Web.Types.Logging
         /// <returns>The number of times the message has been logged.</returns>
         public int MessageCount(string message)
         {
-            // An untracked message reports 0. A null message throws from ContainsKey.
-            if (!_messageDictionary.ContainsKey(message))
-            {
-                return 0;
-            }
-
-            return _messageDictionary[message];
+            // An untracked message reports 0. A null message throws from TryGetValue.
+            return _messageDictionary.TryGetValue(message, out int count) ? count : 0;
         }
 
         /// <summary>

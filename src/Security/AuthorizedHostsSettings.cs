@@ -41,10 +41,10 @@ namespace Framework.Web.Types.Security
         [SuppressMessage("Microsoft.Performance", "CA1819:PropertiesShouldNotReturnArrays", Justification = "Doesn't support collections when serializing.")]
         public List<string> HostsThatCanFrame
         {
-            // Each read returns a new list with duplicates removed case-insensitively, keeping the
-            // first occurrence; for example, ["a.com","A.COM"] gives ["a.com"]. Changing the
-            // returned list does not change these settings.
-            get => _hostsThatCanFrame.Distinct(StringComparer.CurrentCultureIgnoreCase).ToList();
+            // Each read removes duplicates case-insensitively, keeping the first occurrence; for
+            // example, ["a.com","A.COM"] gives ["a.com"]. The stored list is returned, so a
+            // serializer that fills the list through the getter fills these settings.
+            get => _hostsThatCanFrame = _hostsThatCanFrame.Distinct(StringComparer.CurrentCultureIgnoreCase).ToList();
             // The setter copies the given list without lowercasing it or dropping blanks, unlike
             // the Add methods. A null value throws from the List constructor.
             set => _hostsThatCanFrame = new List<string>(value);
@@ -59,9 +59,8 @@ namespace Framework.Web.Types.Security
         [SuppressMessage("Microsoft.Performance", "CA1819:PropertiesShouldNotReturnArrays", Justification = "Doesn't support collections when serializing.")]
         public List<string> HostsThatCanBeRedirectedTo
         {
-            // Each read returns a new list with duplicates removed case-insensitively. Changing
-            // the returned list does not change these settings.
-            get => _hostsThatCanBeRedirectedTo.Distinct(StringComparer.CurrentCultureIgnoreCase).ToList();
+            // Each read removes duplicates case-insensitively and returns the stored list.
+            get => _hostsThatCanBeRedirectedTo = _hostsThatCanBeRedirectedTo.Distinct(StringComparer.CurrentCultureIgnoreCase).ToList();
             // The setter copies the given list as it is, without lowercasing it or dropping
             // blanks.
             set => _hostsThatCanBeRedirectedTo = new List<string>(value);
@@ -93,7 +92,7 @@ namespace Framework.Web.Types.Security
             }
 
             // Names are lowercased before the blank check, and blanks are skipped. Adds are
-            // cumulative, and duplicates are stored but are hidden when the property is read.
+            // cumulative, and duplicates are stored until a read of the property drops them.
             foreach (string s in hostNames.Select(h => h.ToLower(CultureInfo.CurrentCulture)))
             {
                 if (!string.IsNullOrWhiteSpace(s))
@@ -137,7 +136,7 @@ namespace Framework.Web.Types.Security
             }
 
             // Names are lowercased before the blank check, and blanks are skipped. Adds are
-            // cumulative, and duplicates are hidden when the property is read.
+            // cumulative, and duplicates are dropped when the property is read.
             foreach (string s in hostNames.Select(h => h.ToLower(CultureInfo.CurrentCulture)))
             {
                 if (!string.IsNullOrWhiteSpace(s))

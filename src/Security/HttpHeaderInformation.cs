@@ -38,7 +38,8 @@ namespace Framework.Web.Types.Security
                 var headers = new Dictionary<string, string>(_headersToAdd);
 
                 // Always check for header specific options last so we don't
-                // accidentally overwrite an option the user expects to see
+                // accidentally overwrite an option the user expects to see; a policy that
+                // was set replaces a "Content-Security-Policy" header added by name
                 if (_contentSecurityPolicies.Any())
                 {
                     string csp = string.Empty;
@@ -49,7 +50,7 @@ namespace Framework.Web.Types.Security
                         csp += $"{p.Key} {p.Value};";
                     }
 
-                    headers.Add("Content-Security-Policy", csp);
+                    headers["Content-Security-Policy"] = csp;
                 }
 
                 return headers;

@@ -121,8 +121,12 @@ namespace Framework.Web.Types.Tests
 
             Assert.Equal(new[] { "portal.example.com", "b.example.com" }, settings.HostsThatCanFrame);
             Assert.Equal(new[] { "sso.example.com" }, settings.HostsThatCanBeRedirectedTo);
-            settings.HostsThatCanFrame.Clear();
-            Assert.Equal(2, settings.HostsThatCanFrame.Count);
+            var xml = new XmlSerializer(typeof(AuthorizedHostsSettings));
+            var writer = new StringWriter();
+            xml.Serialize(writer, settings);
+            var back = (AuthorizedHostsSettings)xml.Deserialize(new StringReader(writer.ToString()));
+            Assert.Equal(settings.HostsThatCanFrame, back.HostsThatCanFrame);
+            Assert.Equal(settings.HostsThatCanBeRedirectedTo, back.HostsThatCanBeRedirectedTo);
 
             settings.ClearHostsThatCanFrame();
             settings.HostsThatCanBeRedirectedTo = new List<string> { "Kept.As.Given" };
@@ -144,6 +148,7 @@ namespace Framework.Web.Types.Tests
             headers.AddHeaderToRemove("Server");
             headers.SetContentSecurityPolicy("default-src 'self'; img-src * data:; upgrade-insecure-requests");
             headers.SetContentSecurityPolicy("default-src 'none'");
+            headers.AddHeaderToSend("Content-Security-Policy", "script-src *", false);
 
             Assert.Equal(new[] { "Server" }, headers.HeadersToRemove);
             Assert.Equal(3, headers.HeadersToAdd.Count);

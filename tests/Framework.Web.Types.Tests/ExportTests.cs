@@ -27,9 +27,11 @@ namespace Framework.Web.Types.Tests
         {
             var csv = Rows(
                 new object[] { "=SUM(A1)", "say \"hi\"", "-", " " },
-                new object[] { 1.5, 7, true, null, new DateTime(2020, 1, 2, 3, 4, 5, DateTimeKind.Local) });
+                new object[] { 1.5, 7, true, null, new DateTime(2020, 1, 2, 3, 4, 5, DateTimeKind.Local) },
+                new object[] { 9007199254740993L, 18446744073709551615UL, 0.1000000000000000000000000001m });
 
-            Assert.Equal("\"'=SUM(A1)\",\"say \"\"hi\"\"\",\"'-\",\" \"" + NL + "1.5,7,1,\"\",\"2020-01-02 03:04:05\"" + NL, csv.BuildCsvString());
+            Assert.Equal("\"'=SUM(A1)\",\"say \"\"hi\"\"\",\"'-\",\" \"" + NL + "1.5,7,1,\"\",\"2020-01-02 03:04:05\"" + NL +
+                "9007199254740993,18446744073709551615,0.1000000000000000000000000001" + NL, csv.BuildCsvString());
         }
 
         [Fact]

@@ -90,6 +90,7 @@ namespace Framework.Web.Types.Tests
             Assert.Equal("https://other.example.com/b", AuthorizationSupport.GetSafeReturnUrl("https://other.example.com/b"));
             Assert.Equal("http://localhost/c", AuthorizationSupport.GetSafeReturnUrl("http://localhost/c"));
             Assert.Equal("/Web", AuthorizationSupport.GetSafeReturnUrl("http://evil.example.com/"));
+            Assert.Equal("evil.example.com/x", AuthorizationSupport.GetSafeReturnUrl("/\\evil.example.com/x"));
             Assert.Equal("/Web", AuthorizationSupport.GetSafeReturnUrl("null"));
 
             TestConfigurationProvider.Set("Web Framework", "URL", "DefaultWebsiteUrl", "/Home");
