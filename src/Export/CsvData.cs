@@ -188,24 +188,24 @@ namespace Framework.Web.Types.Export
                     {
                         // Determine the type of object we're dealing with.
                         object value = row[j];
-                        string output2;
+                        string cellText;
                         string cellFormatString = CellFormatStringQuoted;
 
                         if (value == null)
                         {
                             // A null cell still produces an empty quoted field, keeping later
                             // columns aligned.
-                            output2 = string.Empty;
+                            cellText = string.Empty;
                         }
                         else if (value is DateTime)
                         {
                             // Values are converted to local time before formatting, so UTC and
                             // unspecified kinds may shift by the server offset.
-                            output2 = ((DateTime)value).ToLocalTime().ToString(DateTimeOutputFullFormatString);
+                            cellText = ((DateTime)value).ToLocalTime().ToString(DateTimeOutputFullFormatString);
                         }
                         else if (IsNumber(value))
                         {
-                            output2 = value is long || value is ulong || value is decimal
+                            cellText = value is long || value is ulong || value is decimal
                                 ? Convert.ToString(value, CultureInfo.CurrentCulture)
                                 : Convert.ToDouble(value).ToString(CultureInfo.CurrentCulture);
                             // Numbers are left unquoted so spreadsheets treat them as numbers;
@@ -217,10 +217,10 @@ namespace Framework.Web.Types.Export
                         {
                             // Only plain text goes through escaping; numbers, dates and nulls
                             // never do.
-                            output2 = this.CleanOutputValue(value.ToString());
+                            cellText = this.CleanOutputValue(value.ToString());
                         }
 
-                        output.AppendFormat(cellFormatString, output2);
+                        output.AppendFormat(cellFormatString, cellText);
 
                         // Add the separator.
                         if (j != row.Length - 1)

@@ -256,17 +256,17 @@ namespace Framework.Web.Types.Logging
         {
             try
             {
-                string wrkValue = string.Empty;
+                string applicationName = string.Empty;
                 // Outside a request there is no context, and the default location is used.
                 if (HttpContext.Current != null)
                 {
                     // MapPath("~") gives the physical root of the application, and its last
                     // segment is used. For example, C:\sites\App gives "App".
-                    wrkValue = Path.GetFileName(HttpContext.Current.Server.MapPath("~"));
+                    applicationName = Path.GetFileName(HttpContext.Current.Server.MapPath("~"));
                 }
 
                 // An empty or whitespace name also falls back to the default location.
-                return string.IsNullOrWhiteSpace(wrkValue) ? DEFAULT_LOCATION : wrkValue;
+                return string.IsNullOrWhiteSpace(applicationName) ? DEFAULT_LOCATION : applicationName;
             }
             catch (NullReferenceException)
             {
