@@ -170,9 +170,8 @@ namespace Framework.Web.Types
                 // character, or "&#". A space goes between them, so "<script>" becomes "< script>"
                 // and "&#60;" becomes "& #60;". The 10-second timeout bounds the work on very
                 // large input.
-                string results = Regex.Replace(data, @"(<[\S]|&#)",
+                return Regex.Replace(data, @"(<[\S]|&#)",
                     m => $"{m.Value[0]} {m.Value[1]}", RegexOptions.None, TimeSpan.FromSeconds(10));
-                return results;
             }
             catch (RegexMatchTimeoutException)
             {

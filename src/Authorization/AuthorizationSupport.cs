@@ -269,7 +269,7 @@ namespace Framework.Web.Types.Authorization
         var validation = AuthorizationProvider.GetWebUser(ident.Name);
         if (!validation.IsValidUser) { return; }
         validation.SessionInformation = ticket.UserData;
-        HttpContext.Current.User = (IPrincipal)validation.AuthorizedUser;
+        HttpContext.Current.User = validation.AuthorizedUser;
       }
       catch
       {
